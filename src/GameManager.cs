@@ -81,8 +81,8 @@ public class GameManager : MonoBehaviour
             GameOver();
         }
 
-        // First() throws on an empty list, so this line needs at least one enemy present.
-        if (enemies.First().GetComponent<Ghost>().isBoss == true && enemies.Count == 0)
+        // Boss mode starts once the boss is the front enemy.
+        if (enemies.Count != 0 && enemies.First().GetComponent<Ghost>().isBoss == true)
         {
             boss = true;
         }

@@ -37,28 +37,31 @@ public class SoundManager : MonoBehaviour
         if (gameObject.name == "SoundManager 1" && gm.score >= 30)
         {
             audi.mute = false;
-            // With spawner set, a transition object is created every frame once the threshold is
-            // met.
-            if (spawner == true)
+            // With spawner set, each layer makes its transition object once, when its threshold is
+            // first met.
+            if (spawner == true && trans1)
             {
                 Instantiate(trans[0], Vector3.zero, Quaternion.identity);
+                trans1 = false;
             }
         }
         if (gameObject.name == "SoundManager 2" && gm.score >= 60)
         {
             audi.mute = false;
             audi.mute = false;
-            if (spawner == true)
+            if (spawner == true && trans2)
             {
                 Instantiate(trans[0], Vector3.zero, Quaternion.identity);
+                trans2 = false;
             }
         }
         if (gameObject.name == "SoundManager 3" && gm.score >= 90)
         {
             audi.mute = false;
-            if (spawner == true)
+            if (spawner == true && trans3)
             {
                 Instantiate(trans[1], Vector3.zero, Quaternion.identity);
+                trans3 = false;
             }
         }
     }

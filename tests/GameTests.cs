@@ -171,6 +171,30 @@ public class GameTests
         Player.Frame();
         Assert.False(GameObject.Find("SoundManager 1").GetComponent<AudioSource>().mute);
         Assert.True(GameObject.Find("SoundManager 2").GetComponent<AudioSource>().mute);
+        Program.Wait(1);
+        Assert.Equal(1, Count("Transition 1(Clone)"));
+    }
+
+    [Fact]
+    public void AtScore90OneBossComesOnAClearFieldAndNoKeyHitsIt()
+    {
+        Play();
+        GameObject ghost = FrontGhost();
+        gm.score = 90;
+        Program.Wait(1);
+        Assert.Same(ghost, Assert.Single(gm.enemies));
+        Player.Frame(KeyOf(ghost));
+        Program.Wait(1);
+        Ghost boss = Assert.Single(gm.enemies).GetComponent<Ghost>();
+        Assert.True(boss.isBoss && gm.boss);
+        Assert.Equal(10, boss.hp);
+
+        boss.transform.position = new Vector3(5, 0, 0);
+        int fire = gm.fireHp;
+        Player.Frame(keys);
+        Assert.True(Facing(GameObject.Find("Main Camera").transform, boss.transform.position));
+        Assert.Equal(10, boss.hp);
+        Assert.Equal(fire, gm.fireHp);
     }
 
     [Fact]
