@@ -217,7 +217,6 @@ namespace UnityEngine
                     Remove(g);
                 }
             }
-            keys = new KeyCode[0];
             if (next != null)
             {
                 Load(next);
