@@ -59,7 +59,7 @@ public class Program
         cam.GayMen = gm.gameObject;
         cam.fireLog = At("FireLog", Vector3.zero);
         cam.checkPoints = Enumerable.Range(0, 3).Select(i => At("CheckPoint " + i, new Vector3(0, i, 0))).ToList();
-        cam.flameBright = At("Flame", Vector3.zero);
+        cam.flameBright = At("Flame", cam.checkPoints[0].transform.position);
 
         At("LookAt", new Vector3(0, 2, -5)).AddComponent<LookAt>().gm = gm.gameObject;
 
