@@ -34,6 +34,8 @@ public class Ghost : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        gameMan = GameObject.Find("GameManager");
+        gm = gameMan.GetComponent<GameManager>();
         if (isBoss)
         {
             hp = 10;
@@ -41,8 +43,6 @@ public class Ghost : MonoBehaviour
         if (!isBoss)
         {
             transform.Rotate(transform.position.x, -90, transform.rotation.z);
-            gameMan = GameObject.Find("GameManager");
-            gm = gameMan.GetComponent<GameManager>();
 
             heightMin = -3;
             heightMax = 3;
@@ -81,7 +81,7 @@ public class Ghost : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the enemies list from holding a destroyed ghost; boss ghosts never set gm here.
+    /// Keeps the enemies list from holding a destroyed ghost, boss or not.
     /// </summary>
     private void OnDestroy()
     {

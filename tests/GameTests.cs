@@ -195,6 +195,11 @@ public class GameTests
         Assert.True(Facing(GameObject.Find("Main Camera").transform, boss.transform.position));
         Assert.Equal(10, boss.hp);
         Assert.Equal(fire, gm.fireHp);
+
+        // A destroyed boss leaves the enemies list as a normal ghost does.
+        Object.Destroy(boss.gameObject);
+        Player.Frame();
+        Assert.Empty(gm.enemies);
     }
 
     [Fact]
