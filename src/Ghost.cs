@@ -91,11 +91,11 @@ public class Ghost : MonoBehaviour
     public void ChangeColor()
     {
         ghostMat = GetComponent<Renderer>().material;
-        // The pick is refreshed only in Update, so while it equals the current material this
-        // recursion repeats with the same value.
+        // While the pick equals the current material, a fresh pick is made and tried again.
         if (materials[materialRandomizer] == ghostMat)
         {
             print("1");
+            materialRandomizer = Random.Range(0, materials.Count);
             ChangeColor();
         }
         else

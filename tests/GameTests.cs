@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,14 @@ public class GameTests
         Assert.Equal(1, gm.score);
         Assert.Equal("RuneLit (Instance)", gm.runes[0].GetComponent<Renderer>().material.name);
         Assert.Equal(1, Count("Kill " + colour + "(Clone)"));
+
+        // A pick that equals the ghost's colour is made anew, not tried again as it is.
+        Ghost next = FrontGhost().GetComponent<Ghost>();
+        next.materials = new List<Material> { next.GetComponent<Renderer>().material };
+        Player.Frame();
+        next.materials.Add(new Material { name = "G" });
+        next.ChangeColor();
+        Assert.Equal("G (Instance)", next.GetComponent<Renderer>().material.name);
     }
 
     [Fact]
