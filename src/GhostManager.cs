@@ -31,6 +31,7 @@ public class GhostManager : MonoBehaviour
     void Start()
     {
         gmScript = gamem.GetComponent<GameManager>();
+        spawner = Random.Range(minSpawn, maxSpawn);
     }
 
     /// <summary>
@@ -59,9 +60,6 @@ public class GhostManager : MonoBehaviour
             SpawnBoss();
         }
 
-        // Random.Range with ints excludes the maximum, so 3 and 10 give gaps from 3 to 9 seconds.
-        spawner = Random.Range(minSpawn,maxSpawn);
-
         if (boss == false)
         {
             Spawn();
@@ -77,6 +75,9 @@ public class GhostManager : MonoBehaviour
             // Each ghost appears 0.1 higher than the last, starting at -5.9.
             spawnPointY += 0.1f;
             timer = Time.time;
+            // Each gap is rolled once, after a spawn; Random.Range with ints excludes the maximum,
+            // so 3 and 10 give gaps from 3 to 9 seconds.
+            spawner = Random.Range(minSpawn,maxSpawn);
         }
     }
 

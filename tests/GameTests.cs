@@ -121,6 +121,24 @@ public class GameTests
     }
 
     [Fact]
+    public void EachGapBetweenGhostsIsRolledOnce()
+    {
+        Play();
+        float last = Time.time, longest = 0;
+        for (int i = 0; i < 2000; i++)
+        {
+            int ghosts = Count("Ghost(Clone)");
+            Player.Frame();
+            if (Count("Ghost(Clone)") > ghosts)
+            {
+                longest = System.Math.Max(longest, Time.time - last);
+                last = Time.time;
+            }
+        }
+        Assert.True(longest > 4.5f);
+    }
+
+    [Fact]
     public void TheKillThatMakesScore15RaisesTheStageOnce()
     {
         Play();
