@@ -38,9 +38,9 @@ public class CamManager : MonoBehaviour
         // which throws if the list is empty.
         if (gm.boss == false)
         {
-            pubScore = gm.GetComponent<GameManager>().score;
+            pubScore = gm.score;
             // Damage taken is measured from a full fire of 100, so a fire at 80 gives 20.
-            pubDamage = 100 - gm.GetComponent<GameManager>().fireHp;
+            pubDamage = 100 - gm.fireHp;
             // Adds to the 20 degrees a second above, so the orbit runs at 30 outside boss mode.
             transform.RotateAround(Vector3.zero, Vector3.down, 10 * Time.deltaTime);
             transform.LookAt(fireLog.transform.position);
