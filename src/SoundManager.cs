@@ -48,7 +48,6 @@ public class SoundManager : MonoBehaviour
         if (gameObject.name == "SoundManager 2" && gm.score >= 60)
         {
             audi.mute = false;
-            audi.mute = false;
             if (spawner == true && trans2)
             {
                 Instantiate(trans[0], Vector3.zero, Quaternion.identity);
