@@ -18,7 +18,7 @@ public class GhostManager : MonoBehaviour
     public GameObject bossPrefab;
     public GameObject ghostPrefab;
 
-    private int spawner;
+    private int spawnGap;
 
     public int cap = 10;
 
@@ -31,7 +31,7 @@ public class GhostManager : MonoBehaviour
     void Start()
     {
         gmScript = gamem.GetComponent<GameManager>();
-        spawner = Random.Range(minSpawn, maxSpawn);
+        spawnGap = Random.Range(minSpawn, maxSpawn);
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ public class GhostManager : MonoBehaviour
     private void Spawn()
     {
         // Spawns only when the gap has passed and the live count is below cap.
-        if (Time.time - timer > spawner && gmScript.count < cap)
+        if (Time.time - timer > spawnGap && gmScript.count < cap)
         {
             Instantiate(ghostPrefab, new Vector3(0, (-6+spawnPointY), 0), Quaternion.identity);
             // Each ghost appears 0.1 higher than the last, starting at -5.9.
@@ -77,7 +77,7 @@ public class GhostManager : MonoBehaviour
             timer = Time.time;
             // Each gap is rolled once, after a spawn; Random.Range with ints excludes the maximum,
             // so 3 and 10 give gaps from 3 to 9 seconds.
-            spawner = Random.Range(minSpawn,maxSpawn);
+            spawnGap = Random.Range(minSpawn,maxSpawn);
         }
     }
 
